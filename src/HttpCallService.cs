@@ -3,11 +3,11 @@ using System.Text.Json;
 /// <summary>
 /// Runs two GET requests concurrently and returns one parsed JSON document per URL, in URL order.
 /// </summary>
-public class HttpCallService
+public class HttpCallService(IConfiguration configuration)
 {
     public async Task<object> ExecuteAsyncHttpCallouts()
     {
-        List<string> urls = new()
+        List<string> urls = configuration.GetSection("CalloutUrls").Get<List<string>>() ?? new()
         {
             "https://jsonplaceholder.typicode.com/posts/1",
             "https://dummyjson.com/comments"

@@ -5,6 +5,8 @@ using System.Text.Json;
 /// </summary>
 public class HttpCallService(IConfiguration configuration)
 {
+    private static readonly HttpClient client = new();
+
     public async Task<object> ExecuteAsyncHttpCallouts()
     {
         List<string> urls = configuration.GetSection("CalloutUrls").Get<List<string>>() ?? new()
@@ -13,15 +15,13 @@ public class HttpCallService(IConfiguration configuration)
             "https://dummyjson.com/comments"
         };
 
-        var client = new HttpClient();
-
         var tasks = urls.Select(url => GetJsonAsync(client, url)).ToList();
 
         // Waits for both requests; if either fails, the exception propagates and no results are
         // returned.
         var results = await Task.WhenAll(tasks);
 
-        return results.Select(r=>JsonDocument.Parse(r)).ToArray();
+        return results.Select(r=>JsonElement.Parse(r)).ToArray();
     }
 
     private async Task<string> GetJsonAsync(HttpClient client, string url)
